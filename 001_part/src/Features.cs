@@ -302,7 +302,7 @@ public class Features : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-	if (Game.state != GameState.BONUS)
+	if (Game.State != GameState.BONUS)
 			return;
 		
 		switch(State)

@@ -188,7 +188,7 @@ public class GaffMenu : MonoBehaviour
         gaffButton = new Button("GaffMenu");
         gaffButton.Initialize();
         gaffButton.OnButtonReleased += new Button.ButtonReleased(GaffMenuClick);
-        gaffButton.ButtonState = ButtonState.Normal;
+        gaffButton.ButtonState = ButtonState.ENABLED;
     } 
     #endregion
 

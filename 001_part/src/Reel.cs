@@ -207,7 +207,7 @@ public class Reel : MonoBehaviour
             string symbolName = reelSymbols[reelSymbolsCount];
             Object symbol = Resources.Load(symbolName);
             GameObject symbolGameObj = AddSymbolToReel(symbol, vector, "symbol" + ReelNumber + ctr);
-            Symbol symbolObj = new Symbol(symbolGameObj, isCurrent: false, symbolName, ReelNumber, ctr);
+            Symbol symbolObj = new Symbol(symbolGameObj, animate: false, symbolName, ReelNumber, ctr);
             symbols.Add(symbolObj);
             reelSymbolsCount++;
         }
@@ -409,7 +409,7 @@ public class Reel : MonoBehaviour
             string symbolName = reelSymbols[reelSymbolsCount];
             Object symbol = Resources.Load(symbolName);
             GameObject symbolGameObj = AddSymbolToReel(symbol, vector, "symbol" + ReelNumber);
-            Symbol symbolObj = new Symbol(symbolGameObj, isCurrent: false, symbolName, ReelNumber, -1);
+            Symbol symbolObj = new Symbol(symbolGameObj, animate: false, symbolName, ReelNumber, -1);
             symbols.Add(symbolObj);
             reelSymbolsCount++;
 

@@ -51,7 +51,7 @@ public class SpaceShip : MonoBehaviour {
 			
 			
 		//When Press Stop Button
-		if(Features.State == TotalBlastBonusState.STOP)
+		if(Features.State == Features.TotalBlastBonusState.STOP)
 		{
 			// The int overload returns 1 to 3, so case 4 is never reached.
 			ExplosionNum = Random.Range(1, 4);

@@ -102,4 +102,33 @@ namespace MayanTreasures.Paytable
             }
         }
     }
+
+    /// <summary>
+    /// The challenge a leaderboard belongs to: how many rows it holds at most, and how many it
+    /// holds now.
+    /// </summary>
+    public class ChallengeData {
+
+        private int MaxLeaderCountField;
+
+        private int ActualLeaderCountField;
+
+        public int MaxLeaderCount {
+            get {
+                return this.MaxLeaderCountField;
+            }
+            set {
+                this.MaxLeaderCountField = value;
+            }
+        }
+
+        public int ActualLeaderCount {
+            get {
+                return this.ActualLeaderCountField;
+            }
+            set {
+                this.ActualLeaderCountField = value;
+            }
+        }
+    }
 }
