@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The scripts share the engine stand-in's one scene and their own statics, so tests run one by one.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Plays the game as the example does: its scene, its clicks and its menu.
+/// </summary>
+static class Play
+{
+    public static StringWriter Output;
+
+    public static void Start()
+    {
+        Output = new StringWriter();
+        Host.Out = Output;
+        Host.Errors.Clear();
+        Program.Start();
+    }
+
+    public static GameData Data
+    {
+        get { return GameObject.Find("Game").GetComponent<GameData>(); }
+    }
+
+    public static void Gaff(string label)
+    {
+        Program.Click("GaffMenu");
+        Assert.True(GUI.Press(label));
+    }
+
+    /// <summary>
+    /// Runs frames until the condition holds, failing after the given game time.
+    /// </summary>
+    public static void Until(Func<bool> condition, float seconds)
+    {
+        for (int frame = 0; frame < seconds * 30 && !condition(); frame++)
+            Host.Frame();
+        Assert.True(condition(), "not reached within " + seconds + " s; errors: " + string.Join("\n", Host.Errors));
+    }
+}
