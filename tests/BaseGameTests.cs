@@ -95,3 +95,31 @@ public class BaseGameTests
         Assert.Empty(features);
     }
 }
+
+public class AnticipationTests
+{
+    static int Hilites()
+    {
+        return Object.FindObjectsOfType(typeof(PackedSprite)).Count(s => s.name == "Winhilite(Clone)");
+    }
+
+    [Fact]
+    public void ScattersOnTheFirstReelsAreHighlightedUntilTheNextSpin()
+    {
+        Play.Start();
+        Play.Gaff("FS Anticipation");
+        Program.Click("SpinButton");
+        Play.Until(() => Game.State != GameState.SPIN, 5);
+        Assert.Equal(2, Hilites());
+        Assert.Contains("Audio_FSAnticipation1 plays", Play.Output.ToString());
+        Assert.Contains("Audio_FSAnticipation2 plays", Play.Output.ToString());
+
+        Play.Gaff("USHoot Anticipation");
+        Program.Click("SpinButton");
+        Host.Run(0.2f);
+        Program.Click("SpinButton");
+        Play.Until(() => Game.State != GameState.STOP, 1);
+        Assert.Equal(1, Hilites());
+        Assert.DoesNotContain("Audio_AlienAttackAnticipation plays", Play.Output.ToString());
+    }
+}
