@@ -466,12 +466,12 @@ public class FreeSpins : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// In NONE this calls Stop on the reels and resolves the spin on the next 0.1 s ticks. In
+    /// In SPINNING this calls Stop on the reels and resolves the spin on the next 0.1 s ticks. In
     /// CELEBRATION it cuts the line animation short.
     /// </summary>
     public void StopGamePlay()
     {
-        if (State == FreeSpinState.NONE)
+        if (State == FreeSpinState.SPINNING)
         {
             CancelInvoke("StopReels");
             reels[0].Stop();
