@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -12,9 +13,20 @@ using Xunit;
 static class Play
 {
     public static StringWriter Output;
+    static Dictionary<string, string> deviceSettings;
 
-    public static void Start()
+    /// <summary>
+    /// Loads the scene afresh, with device.settings as written but for the Key=Value given.
+    /// </summary>
+    public static void Start(params string[] settings)
     {
+        if (deviceSettings == null)
+            deviceSettings = new Dictionary<string, string>(Host.Settings);
+        Host.Settings.Clear();
+        foreach (KeyValuePair<string, string> setting in deviceSettings)
+            Host.Settings[setting.Key] = setting.Value;
+        foreach (string setting in settings)
+            Host.Settings[setting.Split('=')[0]] = setting.Substring(setting.IndexOf('=') + 1);
         Output = new StringWriter();
         Host.Out = Output;
         Host.Errors.Clear();
