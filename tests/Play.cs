@@ -27,6 +27,9 @@ static class Play
             Host.Settings[setting.Key] = setting.Value;
         foreach (string setting in settings)
             Host.Settings[setting.Split('=')[0]] = setting.Substring(setting.IndexOf('=') + 1);
+        // Only a bonus played to its end clears its static counters; some tests leave one midway.
+        Features.ShipsDestroyed = Features.ShipsReleased = Features.PhotonHit = Features.PhotonsReleased = 0;
+        Features.TotalBonusSkillScore = 0;
         Output = new StringWriter();
         Host.Out = Output;
         Host.Errors.Clear();
