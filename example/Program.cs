@@ -98,8 +98,7 @@ public static class Program
         foreach (GUIText text in UnityEngine.Object.FindObjectsOfType(typeof(GUIText)))
             Console.WriteLine("  " + text.name + ": \"" + text.text.Replace("\n", " | ") + "\"");
         foreach (SpriteText text in UnityEngine.Object.FindObjectsOfType(typeof(SpriteText)))
-            if (text.Text.Length > 0)
-                Console.WriteLine("  " + text.name + ": \"" + text.Text + "\"" + (text.color == Color.white ? "" : " (" + text.color + ")"));
+            Console.WriteLine("  " + text.name + ": \"" + text.Text + "\"" + (text.color == Color.white ? "" : " (" + text.color + ")"));
         foreach (Reel reel in UnityEngine.Object.FindObjectsOfType(typeof(Reel)).Cast<Reel>().OrderBy(r => r.ReelNumber))
             Console.WriteLine("  reel " + reel.ReelNumber + " " + reel.State + ": " + string.Join(" ", reel.Symbols.Take(4).Select(s => s.Name)));
         if (Game.State == GameState.FREESPINS)

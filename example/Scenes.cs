@@ -90,7 +90,6 @@ public static class Scenes
         SphereCollider collider = gameObject.AddComponent<SphereCollider>();
         collider.radius = radius;
         collider.center = center;
-        collider.isTrigger = true;
     }
 
     static GameObject Sprite(string name, float width, float height, float x, float y, float z, Transform parent)

@@ -37,7 +37,6 @@ public struct POINTER_INFO
     }
 
     public INPUT_EVENT evt;
-    public Vector3 devicePos;
 }
 
 public class SpriteRoot : MonoBehaviour
@@ -149,16 +148,6 @@ public class UIButton : SpriteRoot
         get { return m_ctrlState; }
     }
 
-    public bool controlIsEnabled
-    {
-        get { return m_controlIsEnabled; }
-        set
-        {
-            m_controlIsEnabled = value;
-            m_ctrlState = value ? CONTROL_STATE.NORMAL : CONTROL_STATE.DISABLED;
-        }
-    }
-
     public virtual void OnInput(ref POINTER_INFO ptr)
     {
         if (deleted || !m_controlIsEnabled || IsHidden())
@@ -240,7 +229,7 @@ public class UIManager : MonoBehaviour
         foreach (UIButton control in FindObjectsOfType(typeof(UIButton)))
             if (control.Covers(point))
                 over = control;
-        POINTER_INFO ptr = new POINTER_INFO { devicePos = Input.mousePosition };
+        POINTER_INFO ptr = new POINTER_INFO();
         UIButton target = over;
         if (Input.GetMouseButtonDown(0))
         {

@@ -162,8 +162,8 @@ namespace UnityEngine
         /// </summary>
         public static void Click(Vector2 screenPoint)
         {
-            inputFrames.Enqueue(() => Input.Set(screenPoint, true, false, true, new Touch[0]));
-            inputFrames.Enqueue(() => Input.Set(screenPoint, false, true, false, new Touch[0]));
+            inputFrames.Enqueue(() => Input.Set(screenPoint, true, false, new Touch[0]));
+            inputFrames.Enqueue(() => Input.Set(screenPoint, false, true, new Touch[0]));
         }
 
         /// <summary>
@@ -175,7 +175,7 @@ namespace UnityEngine
             for (int i = 0; i <= held; i++)
             {
                 TouchPhase phase = i == 0 ? TouchPhase.Began : i == held ? TouchPhase.Ended : TouchPhase.Stationary;
-                inputFrames.Enqueue(() => Input.Set(Input.mousePosition, false, false, false,
+                inputFrames.Enqueue(() => Input.Set(Input.mousePosition, false, false,
                     new[] { new Touch { fingerId = 0, position = screenPoint, phase = phase } }));
             }
         }
@@ -199,7 +199,7 @@ namespace UnityEngine
             if (inputFrames.Count > 0)
                 inputFrames.Dequeue()();
             else
-                Input.Set(Input.mousePosition, false, false, false, new Touch[0]);
+                Input.Set(Input.mousePosition, false, false, new Touch[0]);
 
             for (bool again = true; again; )
             {

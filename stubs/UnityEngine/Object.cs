@@ -121,11 +121,6 @@ namespace UnityEngine
             get { return !destroyed && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
-        public void SetActive(bool value)
-        {
-            activeSelf = value;
-        }
-
         public void SetActiveRecursively(bool state)
         {
             activeSelf = state;
@@ -148,14 +143,6 @@ namespace UnityEngine
                 if (!component.destroyed && component is T)
                     found.Add((T)(object)component);
             return found.ToArray();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            foreach (Component component in components)
-                if (!component.destroyed && type.IsInstanceOfType(component))
-                    return component;
-            return null;
         }
 
         public Component GetComponent(string type)
@@ -241,11 +228,6 @@ namespace UnityEngine
             return owner.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return owner.GetComponent(type);
-        }
-
         public Component GetComponent(string type)
         {
             return owner.GetComponent(type);
@@ -273,7 +255,7 @@ namespace UnityEngine
     /// Position is kept relative to the parent, so children follow when the parent moves. Rotation
     /// and the parent's scale are not applied to children.
     /// </summary>
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         private Vector3 local;
         private Transform parentTransform;
@@ -310,11 +292,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
         public void Translate(Vector3 translation)
         {
             position = position + translation;
@@ -328,15 +305,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Transform Find(string name)
-        {
-            return FindChild(name);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToArray().GetEnumerator();
-        }
     }
 
     public class Behaviour : Component

@@ -24,7 +24,6 @@ namespace UnityEngine
         }
 
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
@@ -150,7 +149,6 @@ namespace UnityEngine
     {
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int i) { return Math.Abs(i); }
-        public static float Min(float a, float b) { return Math.Min(a, b); }
         public static float Max(float a, float b) { return Math.Max(a, b); }
         public static int Max(int a, int b) { return Math.Max(a, b); }
         public static float Clamp01(float f) { return f < 0 ? 0 : f > 1 ? 1 : f; }
@@ -248,8 +246,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
-
         /// <summary>
         /// Orthographic, one world unit a pixel, centred on its object.
         /// </summary>
@@ -293,15 +289,14 @@ namespace UnityEngine
     public static class Input
     {
         private static Vector3 mouse;
-        private static bool pressed, released, held;
+        private static bool pressed, released;
         private static Touch[] fingers = new Touch[0];
 
-        internal static void Set(Vector3 position, bool down, bool up, bool button, Touch[] touches)
+        internal static void Set(Vector3 position, bool down, bool up, Touch[] touches)
         {
             mouse = position;
             pressed = down;
             released = up;
-            held = button;
             fingers = touches;
         }
 
@@ -310,7 +305,6 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { return fingers[index]; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && pressed; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && released; }
-        public static bool GetMouseButton(int button) { return button == 0 && held; }
     }
 
     public class GUIStyle
@@ -386,7 +380,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
     }
 
     /// <summary>
