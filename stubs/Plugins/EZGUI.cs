@@ -258,7 +258,6 @@ public class EZAnimation
 {
     public enum ANIM_MODE
     {
-        By,
         To
     }
 
@@ -273,8 +272,8 @@ public class EZAnimation
 }
 
 /// <summary>
-/// Fades a sprite's colour to (To) or by (By) a colour over its duration after its delay, then
-/// calls the completion delegate.
+/// Fades a sprite's colour to a colour over its duration after its delay, then calls the
+/// completion delegate.
 /// </summary>
 public class FadeSprite : EZAnimation
 {
@@ -286,12 +285,11 @@ public class FadeSprite : EZAnimation
 
     public static FadeSprite Do(SpriteRoot sprite, ANIM_MODE mode, Color color, Interpolator interp, float duration, float delay, CompletionDelegate startDel, CompletionDelegate durationDel)
     {
-        Color from = sprite.color;
         FadeSprite fade = new FadeSprite
         {
             sprite = sprite,
-            start = from,
-            end = mode == ANIM_MODE.To ? color : new Color(from.r + color.r, from.g + color.g, from.b + color.b, from.a + color.a),
+            start = sprite.color,
+            end = color,
             interpolator = interp,
             duration = duration,
             delay = delay,

@@ -11,7 +11,6 @@ public class iTween : MonoBehaviour
     public enum EaseType
     {
         linear,
-        easeInQuad,
         easeOutQuad,
         easeInCubic,
         easeInBack,
@@ -82,7 +81,6 @@ public class iTween : MonoBehaviour
     {
         switch (type)
         {
-            case EaseType.easeInQuad: return t * t;
             case EaseType.easeOutQuad: return 1 - (1 - t) * (1 - t);
             case EaseType.easeInCubic: return t * t * t;
             case EaseType.easeInBack: return t * t * (2.70158f * t - 1.70158f);
