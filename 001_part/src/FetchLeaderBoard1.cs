@@ -127,10 +127,14 @@ public class FetchLeaderBoard1 : MonoBehaviour
             }
 
             // This still runs when deserialization threw. Only a reply that parsed and has
-            // ResultCode 0 is drawn.
+            // ResultCode 0 is drawn; any other reply starts the same timed close.
             if(_leaderBoardResponse != null && _leaderBoardResponse.ResultCode == 0)
             {
                 PopulateLeaderBoard();
+            }
+            else
+            {
+                LeaderBoardPopulated = true;
             }
         }
         else
@@ -246,7 +250,7 @@ public class FetchLeaderBoard1 : MonoBehaviour
                 }
             }
         }
-        // This is set even when ResultCode is not 0, which starts the countdown in Update.
+        // Set once the rows are drawn, which starts the countdown in Update.
         LeaderBoardPopulated = true;
 	}
 

@@ -2,9 +2,9 @@
 // 127.0.0.1 that answers the game's two XML calls. POST <url>SubmitGameScore keeps the player's
 // best score for the challenge it runs and answers SubmitScoreResponse with the player's rank
 // (ResultCode 20001 for a challenge it does not run); POST <url>GetLeaderBoard answers
-// LeaderBoardResponse with a challenge's players ranked by score. Its URL and the challenge it
-// runs come from device.settings (ChallengeServiceUrl, ChallengeTemplateID, ChallengeInstanceID);
-// Key=Value arguments override them.
+// LeaderBoardResponse with the challenge's players ranked by score (ResultCode 20001 for another
+// challenge). Its URL and the challenge it runs come from device.settings (ChallengeServiceUrl,
+// ChallengeTemplateID, ChallengeInstanceID); Key=Value arguments override them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -151,7 +151,12 @@ public class ChallengeServer : IDisposable
 
     private XElement LeaderBoard(XElement request)
     {
-        List<Entry> leaders = Board(Value(request, "challengeId") + "/" + Value(request, "instanceId")).Take(MaxLeaderCount).ToList();
+        string challenge = Value(request, "challengeId") + "/" + Value(request, "instanceId");
+        if (challenge != runningChallenge)
+            return new XElement("LeaderBoardResponse",
+                new XElement("ResultCode", 20001),
+                new XElement("ResponseDescription", "The challenge " + challenge + " is not running"));
+        List<Entry> leaders = Board(challenge).Take(MaxLeaderCount).ToList();
         return new XElement("LeaderBoardResponse",
             new XElement("ResultCode", 0),
             new XElement("LeaderBoard",
