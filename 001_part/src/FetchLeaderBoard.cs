@@ -79,12 +79,11 @@ public class FetchLeaderBoard : MonoBehaviour
             }
             catch
             {
-                
+                _leaderBoardResponse = null;
                 FetchingLeaderBoard.GetComponent<SpriteText>().Text = " Sorry Couldn't Fetch Leader Board : Network Issue";
             }
 
-            // This also runs after a parse failure. A reply kept from an earlier request would
-            // then be drawn again.
+            // This also runs after a parse failure, when no reply is kept, so nothing is drawn.
             if(_leaderBoardResponse != null && _leaderBoardResponse.ResultCode == 0)
             {
                 PopulateLeaderBoard();
@@ -218,11 +217,10 @@ public class FetchLeaderBoard : MonoBehaviour
     {
         leaderBoardCleared = true;
         LeaderBoardRequestSent = false;
-        // StopCoroutine by name has no effect on a coroutine started with an IEnumerator, so a
-        // reply still in flight can reach WaitForRequest after the text objects are destroyed.
+        // The request's coroutine is started by name, so this stops a reply still in flight from
+        // reaching the text objects destroyed below.
         StopCoroutine("WaitForRequest");
-        // This destroys the status text, while Start is what creates these objects. Any fetch
-        // after this needs Start to run again.
+        // This destroys the status text and rows; the next visit to help builds them again.
         DestroyImmediate(FetchingLeaderBoard.gameObject);
         for (int a = 0; a < 10; a++)
         {
@@ -241,6 +239,8 @@ public class FetchLeaderBoard : MonoBehaviour
         // the next visit to help fetches again.
         if (Game.State == GameState.HELP && !LeaderBoardRequestSent)
         {
+            if (FetchingLeaderBoard == null)
+                Start();
             LeaderBoardRequestSent = true;
             leaderBoardCleared = false;
             _getLeaderBoard = new GetLeaderBoard();
@@ -287,7 +287,7 @@ public class FetchLeaderBoard : MonoBehaviour
             // The body is sent as UTF-8 bytes. Passing a headers table makes WWW send a POST with
             // the XML content type.
             var www = new WWW(challengeServiceUrlString, utf8Encoding.GetBytes(stringWriter.ToString().ToCharArray()), dict);
-            StartCoroutine(WaitForRequest(www));
+            StartCoroutine("WaitForRequest", www);
 
             FetchingLeaderBoard.GetComponent<SpriteText>().characterSize = 50;
             FetchingLeaderBoard.GetComponent<SpriteText>().Text = "Fetching Leader Board  !!! ";
