@@ -99,7 +99,7 @@ public class FreeSpinTests
     }
 
     [Fact]
-    public void SpinPressedBeforeTheBannerIsReadyDoesNothingAndWhileTheReelsTurnStopsThem()
+    public void SpinPressedBeforeTheBannerIsReadyDoesNothingAndWhileTheReelsTurnStopsThemEvenAfterAPressReleasedOffIt()
     {
         Play.Start();
         Play.Gaff("Free Spins");
@@ -113,10 +113,16 @@ public class FreeSpinTests
         Program.Click("SpinButton");
         Assert.Equal(FreeSpinState.SPINNING, FreeSpins.State);
         Host.Run(0.3f);
+        Host.Click(Camera.main.WorldToScreenPoint(GameObject.Find("SpinButton").transform.position + new Vector3(50, 30, 0)), new Vector2(512, 384));
+        Host.Run(0.3f);
+        Assert.NotEqual(FreeSpinState.SPINNING, FreeSpins.State);
+        Assert.All(Object.FindObjectsOfType(typeof(FSReel)), reel => Assert.Equal(ReelState.IDEAL, ((FSReel)reel).State));
+
+        Play.Until(() => FreeSpins.State == FreeSpinState.SPINNING, 20);
+        Host.Run(0.3f);
         Program.Click("SpinButton");
         Host.Run(0.2f);
         Assert.NotEqual(FreeSpinState.SPINNING, FreeSpins.State);
-        Assert.All(Object.FindObjectsOfType(typeof(FSReel)), reel => Assert.Equal(ReelState.IDEAL, ((FSReel)reel).State));
         Assert.Empty(Host.Errors);
     }
 }

@@ -160,9 +160,8 @@ public class Button {
 	}
 	
 	/// <summary>
-	/// A press inside the rect while ENABLED moves the button to PRESSED. It returns to ENABLED
-	/// only on a release inside the rect, so a release outside leaves it PRESSED and ignoring
-	/// presses.
+	/// A press inside the rect while ENABLED moves the button to PRESSED. A release inside the
+	/// rect raises the release event; a release outside returns it to ENABLED without it.
 	/// </summary>
 	public void OnGUI(){
 		Vector2 nguiMousePosition = Input.mousePosition;
@@ -209,6 +208,9 @@ public class Button {
 					OnButtonReleased(new ButtonArgs(groupIndex));}
 				this.ButtonState = ButtonState.ENABLED;
 			}
+		}
+		else if(this.ButtonState == ButtonState.PRESSED && Input.GetMouseButtonUp(0)){
+			this.ButtonState = ButtonState.ENABLED;
 		}
 
 	}

@@ -158,12 +158,13 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Queues a mouse press at a screen point for the next frame and its release for the one after.
+        /// Queues a mouse press at a screen point for the next frame and its release, there or at
+        /// releasePoint, for the one after.
         /// </summary>
-        public static void Click(Vector2 screenPoint)
+        public static void Click(Vector2 screenPoint, Vector2? releasePoint = null)
         {
             inputFrames.Enqueue(() => Input.Set(screenPoint, true, false, new Touch[0]));
-            inputFrames.Enqueue(() => Input.Set(screenPoint, false, true, new Touch[0]));
+            inputFrames.Enqueue(() => Input.Set(releasePoint ?? screenPoint, false, true, new Touch[0]));
         }
 
         /// <summary>
