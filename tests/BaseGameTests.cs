@@ -63,7 +63,7 @@ public class BaseGameTests
     }
 
     [Fact]
-    public void LinesPayTheirFirstMatchingRecordFlatOrTimesTheBetAndScattersTriggerOnReelsOneThreeFive()
+    public void LinesPayTheirFirstMatchingRecordFlatOrTimesTheBetAndScattersTriggerOnTheirReelsWhereADotTakesAnySymbol()
     {
         PaytableManager.GetInstance();
         string[,] stops = Window(
@@ -93,6 +93,19 @@ public class BaseGameTests
         stops[3, 4] = "Ace";
         PaytableManager.GenerateWinRecord(new GameParameters { LinesBet = 4, BetPerLine = 1 }, stops, out totalWin, out features);
         Assert.Empty(features);
+
+        Paytable paytable = PaytableManager.GetInstance();
+        Pattern[] patterns = paytable.ScatterPays;
+        paytable.ScatterPays = new[] { new Pattern { Reel1 = ".", Reel2 = "King", Reel3 = ".", Reel4 = "Jack", Reel5 = ".", BonusID = 2 } };
+        try
+        {
+            PaytableManager.GenerateWinRecord(new GameParameters { LinesBet = 4, BetPerLine = 1 }, stops, out totalWin, out features);
+            Assert.Equal(new[] { -1, 0, -1, 0, -1 }, Assert.Single(features).FeatureRowindex);
+        }
+        finally
+        {
+            paytable.ScatterPays = patterns;
+        }
     }
 }
 

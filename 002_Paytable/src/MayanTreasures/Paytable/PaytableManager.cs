@@ -222,7 +222,7 @@ namespace MayanTreasures.Paytable
 			    int rngStop;
 			    if(gaffStops == null)
 			    {
-				    rng = GetRNG(0, paytable.Reels[i].TotalWeight-1);
+				    rng = GetRNG(0, paytable.Reels[i].TotalWeight);
 					
 				    rngStop = MapRNGtoStop(i, rng);
 			    }
@@ -271,7 +271,7 @@ namespace MayanTreasures.Paytable
 	
 		    for(int i = 0; i < paytable.TotalReels; i++)
 		    {
-				int rng = GetRNG(0, paytable.Reels[i].TotalWeight-1);
+				int rng = GetRNG(0, paytable.Reels[i].TotalWeight);
 				int rngStop = MapFSRNGtoStop(i, rng);
 			
 			    int reelLength = paytable.Reels[i].Symbols.Length;
@@ -472,6 +472,7 @@ namespace MayanTreasures.Paytable
 					}
 					else
 					{
+						Match = true;
 						aPosition[j] = -1;
 					}
 
