@@ -45,7 +45,7 @@ public class UIControlTests
     }
 
     [Fact]
-    public void TheActionButtonSetsTheRayStateBeforeItsBaseHandlesTheInput()
+    public void TheActionButtonSetsTheRayStateFromTheControlStateItsInputLeaves()
     {
         Play.Start();
         UIActionBtn action = GameObject.Find("ActionButton").GetComponent<UIActionBtn>();
@@ -59,7 +59,8 @@ public class UIControlTests
 
         action.Hide(false);
         action.repeat = true;
-        Program.Click("ActionButton");
+        Host.Click(Camera.main.WorldToScreenPoint(action.transform.position + new Vector3(action.width / 2, action.height / 2, 0)));
+        Host.Frame();
         Assert.Equal(UIManager.RAY_ACTIVE_STATE.Constant, UIManager.instance.RayActive);
         Host.Frame();
         Assert.Equal(UIManager.RAY_ACTIVE_STATE.Inactive, UIManager.instance.RayActive);

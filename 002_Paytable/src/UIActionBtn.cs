@@ -38,6 +38,9 @@ public class UIActionBtn : UIButton
 			return;
 		}
 				
+		// Base handles the pointer first, so the ray state follows the control state it leaves.
+		base.OnInput(ref ptr);
+
 		// set RayActive to "Momentary" state where appropriate
 		if (repeat)
 			UIManager.instance.RayActive = controlState == CONTROL_STATE.ACTIVE ?
@@ -45,9 +48,6 @@ public class UIActionBtn : UIButton
 				UIManager.RAY_ACTIVE_STATE.Inactive;  // make ray inactive
 		else if (ptr.evt == whenToInvoke)
 			UIManager.instance.RayActive = UIManager.RAY_ACTIVE_STATE.Momentary;
-
-		// On every enabled path, RayActive is already set when base handles the pointer.
-		base.OnInput(ref ptr);
 	}
 
 	/// <summary>
