@@ -35,11 +35,12 @@ public class BigWin : MonoBehaviour
 	}
 
     /// <summary>
-    /// Resets the fields only; the transform keeps its 4x scale, so Start is what restores 1x.
+    /// Restores 1x, so the next StartGrowth grows the banner again.
     /// </summary>
     void DeActivate() {
         ScaleX = 1.0f;
         ScaleY=1.0f;
+        this.transform.localScale = new Vector2(ScaleX, ScaleY);
         this.gameObject.active=false;
     }
 }

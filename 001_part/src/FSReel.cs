@@ -227,8 +227,8 @@ public class FSReel : MonoBehaviour {
     }
 
     void SwapSymbols(int currentSymbolIndex) {
-        // Range's int upper bound is exclusive, so the last strip symbol is never picked here.
-        int symbolPointer = UnityEngine.Random.Range(0, reelSymbols.Length - 1);
+        // Range's int upper bound is exclusive, so every strip symbol can be picked here.
+        int symbolPointer = UnityEngine.Random.Range(0, reelSymbols.Length);
         string symbolName = reelSymbols[symbolPointer];
         GameObject symbolObject = symbols[currentSymbolIndex].SymbolObject;
         Destroy(symbolObject);

@@ -279,6 +279,7 @@ public class Features : MonoBehaviour {
 					}
 				} else {
 					objPhoton.RemoveAt(i);
+					i--;
 				}
 			}
 		}
@@ -328,6 +329,7 @@ public class Features : MonoBehaviour {
 				Destroy(InstructionScreen2Comp3.gameObject);
 				InstructionPhotonCount = 0;
 				Invoke("ChangeStatetoCounting",1.0f);
+				InstructionTime = true;		//Once a round
 			}
 			
 			// Only the first two touches are handled, which matches the limit of two photons alive
@@ -700,6 +702,7 @@ public class Features : MonoBehaviour {
 					shooterScore3Created = false;
 					shooterScore4Created = false;
 					LeaderBoardDisplayTime = 0.0f;
+					SubmitScoreErrorDisplayTime = 0.0f;
 					LeaderBoardDestroyed = false;
 					// Transit to Showing Leader Board Screeen
 					AudioManager.playMajesticSound();
@@ -810,7 +813,7 @@ public class Features : MonoBehaviour {
 								}
 								System.Random rnd = new System.Random();
 								while (RandomNumbers.Count > 0) {
-									int index = rnd.Next(0, RandomNumbers.Count - 1);
+									int index = rnd.Next(0, RandomNumbers.Count);
 									RandomPickemList.Add(RandomNumbers[index]);
 									RandomNumbers.RemoveAt(index);
 								}
@@ -857,6 +860,7 @@ public class Features : MonoBehaviour {
 			RollupWait += Time.deltaTime;
 			if (!CreditsRackScreenCreated) {
 				CreditsRackScreenCreated = true;
+				RollupWait = 0;
 				CreditsRacking = (GameObject) Instantiate(Resources.Load("TotalBlastBonus/CreditsRacking"),new Vector3(-283, 500, -4),Quaternion.identity);
 				CreditsRackingBkg = (GameObject) Instantiate(Resources.Load("TotalBlastBonus/CreditsRackingBkg"),new Vector3(-283, 500, -3),Quaternion.identity);
 				CreditsRackUpText = (GameObject) Instantiate(Resources.Load("CreditsRackUpText"));
@@ -1870,7 +1874,7 @@ public class Features : MonoBehaviour {
 	/// bound.
 	/// </summary>
 	public void GenerateShips() {
-		leftOrright = UnityEngine.Random.Range (1, 8);
+		leftOrright = UnityEngine.Random.Range (1, 9);
 		y = UnityEngine.Random.Range(GameConstants.BT_MIN_ENEMY_START_Y, GameConstants.BT_MAX_ENEMY_START_Y);
 		z = -4;
 		if (leftOrright <= 4) {

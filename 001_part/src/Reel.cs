@@ -367,7 +367,7 @@ public class Reel : MonoBehaviour
 
     private void SwapSymbols(int currentSymbolIndex)
     {
-        int _randNum = UnityEngine.Random.Range(0, reelSymbols.Length - 1);
+        int _randNum = UnityEngine.Random.Range(0, reelSymbols.Length);
         string symbolName = reelSymbols[_randNum];
 
         GameObject _destroySymbol = symbols[currentSymbolIndex].SymbolObject;

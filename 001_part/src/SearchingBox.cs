@@ -75,7 +75,7 @@ public class SearchingBox : MonoBehaviour
 				randy = Random.Range(150f, 302f);
 				count++;
 			}
-			else if(count == 2)
+			else if(MoveTime == 0 && count == 2)
 			{
 				count++;
 				

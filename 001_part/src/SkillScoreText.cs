@@ -7,16 +7,15 @@ public class SkillScoreText : MonoBehaviour
 	
 	void Start () 
 	{
-		// Fixed at the first frame's deltaTime, so rise speed per frame depends on that frame's
-		// length.
-		speed = 10 * Time.deltaTime;
+		// Units a second; Update scales it by each frame's length.
+		speed = 10;
 	
 	}
 	
 	void Update () 
 	{
 		CreatedTime += Time.deltaTime;
-		transform.Translate(Vector3.up * speed);
+		transform.Translate(Vector3.up * speed * Time.deltaTime);
 		
 		//destroy if lived for 2sec
 		if(CreatedTime >= 2)
