@@ -65,7 +65,7 @@ public class BaseGameTests
     [Fact]
     public void LinesPayTheirFirstMatchingRecordFlatOrTimesTheBetAndScattersTriggerOnTheirReelsWhereADotTakesAnySymbol()
     {
-        PaytableManager.GetInstance();
+        Paytable paytable = PaytableManager.GetInstance();
         string[,] stops = Window(
             "RedPlanet RedPlanet RedPlanet RedPlanet RedPlanet",
             "RedPlanet RedPlanet RedPlanet Targets Targets",
@@ -94,7 +94,6 @@ public class BaseGameTests
         PaytableManager.GenerateWinRecord(new GameParameters { LinesBet = 4, BetPerLine = 1 }, stops, out totalWin, out features);
         Assert.Empty(features);
 
-        Paytable paytable = PaytableManager.GetInstance();
         Pattern[] patterns = paytable.ScatterPays;
         paytable.ScatterPays = new[] { new Pattern { Reel1 = ".", Reel2 = "King", Reel3 = ".", Reel4 = "Jack", Reel5 = ".", BonusID = 2 } };
         try
